@@ -4,6 +4,7 @@ namespace Sony.RaldaVo.Decklink
 using System;
 using System.Security.Permissions;
 using System.Runtime.InteropServices;
+using StreamsHelper;
 
 /////////////////////////////////////////////////////////////////////////
 // IPersist

@@ -148,6 +148,8 @@ public class PropertyPage : ManagedPropertyPage, IDecklinkPropertyPage
         myTolBar.SmallChange = 1;
         myTolBar.TickFrequency = ToPercentage(1) / 10;
         myTolBar.Value = ToPercentage(myWorkingProps.CaptureTimecodeTolerance);
+
+        LoadRestampModeControls();
     }
 
     private void OnLoadPrint()
@@ -465,8 +467,9 @@ public class PropertyPage : ManagedPropertyPage, IDecklinkPropertyPage
     {
         if (DeviceMode.Print == myMode)
         {
-            // A nonzero result from the setter leaves the controls and dirty state untouched.
-            if (0 == myWorkingProps.SetPrintTimecodeOffset(FromPercentage(offset)))
+            // An unchanged value, or a nonzero result from the setter, leaves the controls and
+            // dirty state untouched.
+            if (offset != ToPercentage(myWorkingProps.PrintTimecodeOffset) && 0 == myWorkingProps.SetPrintTimecodeOffset(FromPercentage(offset)))
             {
                 if (null != myOffBox)
                     myOffBox.Text = ToPercentage(myWorkingProps.PrintTimecodeOffset).ToString();
@@ -478,7 +481,7 @@ public class PropertyPage : ManagedPropertyPage, IDecklinkPropertyPage
         }
         else if (DeviceMode.Capture == myMode)
         {
-            if (0 == myWorkingProps.SetCaptureTimecodeOffset(FromPercentage(offset)))
+            if (offset != ToPercentage(myWorkingProps.CaptureTimecodeOffset) && 0 == myWorkingProps.SetCaptureTimecodeOffset(FromPercentage(offset)))
             {
                 if (null != myOffBox)
                     myOffBox.Text = ToPercentage(myWorkingProps.CaptureTimecodeOffset).ToString();
@@ -494,7 +497,7 @@ public class PropertyPage : ManagedPropertyPage, IDecklinkPropertyPage
     {
         if (DeviceMode.Print == myMode)
         {
-            if (0 == myWorkingProps.SetPrintTimecodeTolerance(FromPercentage(tolerance)))
+            if (tolerance != ToPercentage(myWorkingProps.PrintTimecodeTolerance) && 0 == myWorkingProps.SetPrintTimecodeTolerance(FromPercentage(tolerance)))
             {
                 if (null != myTolBox)
                     myTolBox.Text = ToPercentage(myWorkingProps.PrintTimecodeTolerance).ToString();
@@ -506,7 +509,7 @@ public class PropertyPage : ManagedPropertyPage, IDecklinkPropertyPage
         }
         else if (DeviceMode.Capture == myMode)
         {
-            if (0 == myWorkingProps.SetCaptureTimecodeTolerance(FromPercentage(tolerance)))
+            if (tolerance != ToPercentage(myWorkingProps.CaptureTimecodeTolerance) && 0 == myWorkingProps.SetCaptureTimecodeTolerance(FromPercentage(tolerance)))
             {
                 if (null != myTolBox)
                     myTolBox.Text = ToPercentage(myWorkingProps.CaptureTimecodeTolerance).ToString();
