@@ -108,8 +108,7 @@ public class PropertyPage : ManagedPropertyPage, IDecklinkPropertyPage
         string toffText = LRZ("lblTCOffset");
         string ttolText = LRZ("lblTCTolerance");
 
-        int top = 0;
-        top = LoadDefaultFormatCombo(0, captureText);
+        int top = LoadDefaultFormatCombo(0, captureText);
 
         // Labels share one width, the widest text plus 4 pixels, so all slider bars start at the
         // same x position.
